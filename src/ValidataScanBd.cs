@@ -152,7 +152,7 @@ namespace PDlayer.Send
                         NormalSingleton<FourthScanBdPropertyCXData>.Instance.SendData(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }, 0xA, -1, 0, 0, 0, 0, Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.IsBroadcast);
                         // A single target is confirmed by polling its scanner state; the commit
                         // write's own result is ignored.
-                        netState = NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(15, 1000, 1000, null);
+                        netState = NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(15, 1000);
                     }
 
                     break;

@@ -1,0 +1,6 @@
+namespace Nova.SampleFrameWork.Common
+{
+    public abstract class AbstractService<T>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace SI.ControllerMode
+{
+    public enum EquipmentConnectionMode
+    {
+        None,
+        CXController,
+        MXController,
+        DirectConnection,
+        ControllerConnection,
+        BinConnection
+    }
+}
