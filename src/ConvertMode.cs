@@ -80,12 +80,12 @@ namespace PDlayer.Send
         }
 
         /// <summary>
-        /// Returns the first 450 bytes of the block, which leaves out the ModeID at 511; data must
-        /// hold at least 450 bytes or Array.Copy throws.
+        /// Returns the first 511 bytes of the block, which leaves out the ModeID at 511; data must
+        /// hold at least 511 bytes or Array.Copy throws.
         /// </summary>
         public static Byte[] GetCabnietData(Byte[] data)
         {
-            byte[] result = new byte[450];
+            byte[] result = new byte[511];
             Array.Copy(data, 0, result, 0, result.Length);
             return result;
         }

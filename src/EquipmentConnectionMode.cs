@@ -2,11 +2,11 @@ namespace SI.ControllerMode
 {
     public enum EquipmentConnectionMode
     {
-        None,
-        CXController,
-        MXController,
-        DirectConnection,
-        ControllerConnection,
-        BinConnection
+        None = 0,
+        DirectConnection = 0,
+        CXController = 1,
+        ControllerConnection = 1,
+        MXController = 2,
+        BinConnection = 2
     }
 }

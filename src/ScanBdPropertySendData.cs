@@ -467,8 +467,7 @@ namespace PDlayer.Send
                     }
                     if (timespan > 100000)
                     {
-                        // Values above 100000 are set to 10000, not 100000.
-                        timespan = 10000;
+                        timespan = 100000;
                     }
                     blocks.Add(SendPackage.GetBlock(new byte[1] { 0x0 }, 0x010000A8, timespan, 3000));
                 }

@@ -18,7 +18,8 @@ namespace PDlayer.Send.Tests
             Assert.Equal(0x5A, data[0]);
             Assert.Equal(Encoding.UTF8.GetBytes("箱体"), data.Skip(0xC0).Take(6));
             Assert.Equal(new byte[] { 0xE2, 0x04, 0x70, 0x17 }, new[] { data[0xE0], data[0xE1], data[0x141], data[0x142] });
-            Assert.Equal(data.Take(450), ConvertMode.GetCabnietData(data).Take(450));
+            Assert.Equal(data.Take(511), ConvertMode.GetCabnietData(data));
+            Assert.Equal(2, ConvertMode.GetCabnietData(data)[0x1CA]);
             Assert.Equal(new byte[] { 3 }, ConvertMode.CommonData(data));
         }
     }

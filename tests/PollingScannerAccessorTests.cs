@@ -1,0 +1,20 @@
+using Nova.SampleFrameWork.Common;
+using SI.ControllerMode;
+using Xunit;
+
+namespace PDlayer.Send.Tests
+{
+    public class PollingScannerAccessorTests : CardTests
+    {
+        [Theory]
+        [InlineData(EquipmentConnectionMode.DirectConnection)]
+        [InlineData(EquipmentConnectionMode.ControllerConnection)]
+        [InlineData(EquipmentConnectionMode.BinConnection)]
+        public void CheckOneScannerStateReadsTheCardInEachMode(EquipmentConnectionMode mode)
+        {
+            Select(mode);
+
+            Assert.True(NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(1, 1));
+        }
+    }
+}
