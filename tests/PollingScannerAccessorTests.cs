@@ -1,4 +1,5 @@
 using Nova.SampleFrameWork.Common;
+using Nova.SILayer.HardwareWrapper;
 using SI.ControllerMode;
 using Xunit;
 
@@ -15,6 +16,14 @@ namespace PDlayer.Send.Tests
             Select(mode);
 
             Assert.True(NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(1, 1));
+        }
+
+        [Fact]
+        public void CheckOneScannerStateFailsAfterItsTriesWhenTheCardDoesNotAnswer()
+        {
+            SimulatedCard.IsPowered = false;
+
+            Assert.False(NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(3, 1));
         }
     }
 }
