@@ -209,7 +209,7 @@ namespace PDlayer.Send
              card.ConstData.CabinetConstructionInfo.VsFreMax = card.NcpSpace.VsFreMax / 100.0f;
              card.ConstData.CabinetConstructionInfo.PropertySet.FunctionFlagPropertySet.IsSupportVolDetection = (card.NcpSpace.IsSupportVolDetection > 0);
              //version 5后该字段用于显示点检散点配置，其中高bit传递Enable/Disable，低7bits传递显示的点检散点
-             card.DetectPointConfig.IsOpenDetectPoint = (card.NcpSpace.DetectPointSupport & 0x80) == 0x80;
+             card.DetectPointConfig?.IsOpenDetectPoint = (card.NcpSpace.DetectPointSupport & 0x80) == 0x80;
          }
 
         /// <summary>

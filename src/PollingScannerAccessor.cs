@@ -52,7 +52,6 @@ namespace PDlayer.Send
                 {
                     break;
                 }
-                excutCount--;
                 // Waits only after a failed read, so a success returns at once.
                 Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(Internal, 20);
             }
@@ -68,7 +67,6 @@ namespace PDlayer.Send
                 {
                     break;
                 }
-                excutCount--;
                 Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(Internal, 20);
             }
             return result;
@@ -84,7 +82,6 @@ namespace PDlayer.Send
                 {
                     break;
                 }
-                excutCount--;
                 Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(Internal, 20);
             }
             return result;

@@ -162,9 +162,7 @@ namespace PDlayer.Send
                     var equip = Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0];
                     var ids = new List<ulong>();
                     Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList.ForEach(r => ids.Add(r.Id));
-                    // In bin mode netState stays true, so success is reported without checking
-                    // PutSolid.
-                    Singleton.NormalSingleton<XxControllerCabinetController>.Instance.PutSolid(equip.IpAddress, ids);
+                    netState = Singleton.NormalSingleton<XxControllerCabinetController>.Instance.PutSolid(equip.IpAddress, ids);
                     break;
             }
 

@@ -84,6 +84,10 @@ namespace PDlayer.Send.Tests
             Assert.Equal(new float?[] { 12.5f, 50.5f, 40f, 2.5f, 150f, 60f }, new[] { property.Weight, property.HeightPhysicalSize, property.WidthPhysicalSize, property.PointSpacing, property.RatedPower, cabinet.VsFreMax });
             Assert.True(property.FunctionFlagPropertySet.IsSupportVolDetection);
             Assert.True(card.DetectPointConfig.IsOpenDetectPoint);
+
+            card.DetectPointConfig = null;
+            ConvertMode.UpdateSoftWareInfoToCard(card);
+            Assert.Equal(12.5f, property.Weight);
         }
     }
 }

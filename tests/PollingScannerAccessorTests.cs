@@ -1,6 +1,7 @@
 using Nova.SampleFrameWork.Common;
 using Nova.SILayer.HardwareWrapper;
 using SI.ControllerMode;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace PDlayer.Send.Tests
@@ -16,6 +17,11 @@ namespace PDlayer.Send.Tests
             Select(mode);
 
             Assert.True(NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(1, 1));
+
+            SimulatedCard.IsPowered = false;
+            var powerOn = Task.Delay(1500).ContinueWith(t => SimulatedCard.IsPowered = true);
+            Assert.True(NormalSingleton<PollingScannerAccessor>.Instance.CheckOneScannerState(4, 1000));
+            powerOn.Wait();
         }
 
         [Fact]

@@ -91,6 +91,10 @@ namespace PDlayer.Send.Tests
             Assert.Equal((ErrorCode.errorNetworking, "下发失败，请检查网卡连接状态！"), (code, error));
             Assert.False(Validata.SendSolidData(out code, out error));
             Assert.Equal((ErrorCode.errorNetworking, "固化失败，请检查网卡连接状态！"), (code, error));
+
+            Select(EquipmentConnectionMode.BinConnection);
+            Assert.False(Validata.SendSolidData(out code, out error));
+            Assert.Equal((ErrorCode.errorNetworking, "固化失败，请检查网卡连接状态！"), (code, error));
         }
     }
 }
