@@ -213,10 +213,10 @@ namespace PDlayer.Send
          }
 
         /// <summary>
-        /// Copies str into data at curLenth, up to maxLenth bytes; null or empty leaves the bytes
+        /// Copies str into data at offset, up to maxLength bytes; null or empty leaves the bytes
         /// untouched, which keeps them zero in a fresh block.
         /// </summary>
-        private static void SetData(byte[] data, string str, int curLenth, int maxLenth, bool isUTF8 = false)
+        private static void SetData(byte[] data, string str, int offset, int maxLength, bool isUTF8 = false)
         {
             if (isUTF8)
             {
@@ -225,13 +225,13 @@ namespace PDlayer.Send
                     return;
                 }
                 byte[] utf8Byte = Encoding.UTF8.GetBytes(str);
-                if (utf8Byte.Length > maxLenth)
+                if (utf8Byte.Length > maxLength)
                 {
-                    Array.Copy(utf8Byte, 0, data, curLenth, maxLenth);
+                    Array.Copy(utf8Byte, 0, data, offset, maxLength);
                 }
                 else
                 {
-                    Array.Copy(utf8Byte, 0, data, curLenth, utf8Byte.Length);
+                    Array.Copy(utf8Byte, 0, data, offset, utf8Byte.Length);
                 }
             }
             else
@@ -242,13 +242,13 @@ namespace PDlayer.Send
                 }
                 // ASCII encoding turns every non-ASCII character into '?'.
                 byte[] asciiByte = Encoding.ASCII.GetBytes(str);
-                if (asciiByte.Length > maxLenth)
+                if (asciiByte.Length > maxLength)
                 {
-                    Array.Copy(asciiByte, 0, data, curLenth, maxLenth);
+                    Array.Copy(asciiByte, 0, data, offset, maxLength);
                 }
                 else
                 {
-                    Array.Copy(asciiByte, 0, data, curLenth, asciiByte.Length);
+                    Array.Copy(asciiByte, 0, data, offset, asciiByte.Length);
                 }
             }
         }

@@ -13,22 +13,22 @@ namespace PDlayer.Send
 
         /// <summary>
         /// Reports whether the first selected device answers, by reading through the path that
-        /// matches the connection mode; Internal is the wait in ms between failed tries.
+        /// matches the connection mode; interval is the wait in ms between failed tries.
         /// </summary>
-        public bool CheckOneScannerState(int excutCount, int Internal = 1000)
+        public bool CheckOneScannerState(int executeCount, int interval = 1000)
         {
             bool result = false;
             switch (Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentConnectionMode)
             {
                 // No controller means the scanning card is read directly.
                 case EquipmentConnectionMode.None:
-                    result = CheckDirectScannerState(Internal, excutCount);
+                    result = CheckDirectScannerState(interval, executeCount);
                     break;
                 case EquipmentConnectionMode.CXController:
-                    result = CheckCXScannerState(Internal, excutCount);
+                    result = CheckCXScannerState(interval, executeCount);
                     break;
                 case EquipmentConnectionMode.MXController:
-                    result = CheckMXScannerState(Internal, excutCount);
+                    result = CheckMXScannerState(interval, executeCount);
                     break;
                 // Any other connection mode is not read and returns false.
                 default:
@@ -42,10 +42,10 @@ namespace PDlayer.Send
         /// Stops at the first read that returns data; a count of 0 or less makes no read and
         /// returns false.
         /// </summary>
-        private bool CheckMXScannerState(int Internal, int excutCount)
+        private bool CheckMXScannerState(int interval, int executeCount)
         {
             bool result = false;
-            for (int i = 0; i < excutCount; i++)
+            for (int i = 0; i < executeCount; i++)
             {
                 result = ReadMXScannerData();
                 if (result)
@@ -53,36 +53,36 @@ namespace PDlayer.Send
                     break;
                 }
                 // Waits only after a failed read, so a success returns at once.
-                Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(Internal, 20);
+                Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(interval, 20);
             }
             return result;
         }
-        private bool CheckDirectScannerState(int Internal, int excutCount)
+        private bool CheckDirectScannerState(int interval, int executeCount)
         {
             bool result = false;
-            for (int i = 0; i < excutCount; i++)
+            for (int i = 0; i < executeCount; i++)
             {
                 result = ReadDirectScannerData();
                 if (result)
                 {
                     break;
                 }
-                Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(Internal, 20);
+                Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(interval, 20);
             }
             return result;
         }
 
-        private bool CheckCXScannerState(int Internal, int excutCount)
+        private bool CheckCXScannerState(int interval, int executeCount)
         {
             bool result = false;
-            for (int i = 0; i < excutCount; i++)
+            for (int i = 0; i < executeCount; i++)
             {
                 result = ReadCXScannerData();
                 if (result)
                 {
                     break;
                 }
-                Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(Internal, 20);
+                Nova.SampleFrameWork.Utilities.ThreadNewUtils.Delay(interval, 20);
             }
             return result;
         }

@@ -57,7 +57,7 @@ namespace PDlayer.Send
 
             // Only this result is returned; later queued packets do not affect the method's
             // result.
-            var dataSucesss = NormalSingleton<FourthScanBdPropertyCXData>.Instance.SendScanBoard(receiverCard, isSaveFile);
+            var dataSuccess = NormalSingleton<FourthScanBdPropertyCXData>.Instance.SendScanBoard(receiverCard, isSaveFile);
 
             //发送NCPSpace数据
             //发送Space数据
@@ -156,7 +156,7 @@ namespace PDlayer.Send
 
             // Defaults to two zero bytes, so the 0x37 packet is always sent and clears the
             // overdrive ratio when the mode is off or missing.
-            var mbxInfo = new byte[2];
+            var overDiveRatio = new byte[2];
 
             // The overdrive list is indexed by chip model, so a short list is skipped rather than
             // indexed out of range.
@@ -166,7 +166,7 @@ namespace PDlayer.Send
                 if (mode.IsBrightnessOverDive)
                 {
                     //过载比例
-                    mbxInfo = new byte[] { (byte)(mode.BrightnessCur & 0xFF), (byte)((mode.BrightnessCur >> 8) & 0xFF) };
+                    overDiveRatio = new byte[] { (byte)(mode.BrightnessCur & 0xFF), (byte)((mode.BrightnessCur >> 8) & 0xFF) };
                 }
             }
 
@@ -174,7 +174,7 @@ namespace PDlayer.Send
             NormalSingleton<FourthScanBdPropertyCXData>.Instance.SetPackageList(new PackageRequest()
             {
                 TagAddr = 0x37,
-                DataFour = mbxInfo,
+                DataFour = overDiveRatio,
                 Offset = 509,
                 Timeout = 3,
                 AfterTimeout = 10,
@@ -207,7 +207,7 @@ namespace PDlayer.Send
                 });
             }
 
-            return dataSucesss;
+            return dataSuccess;
         }
 
         #region 发送bin数据
@@ -282,10 +282,10 @@ namespace PDlayer.Send
             //发送额外的包
             if (communication != null)
             {
-                var spackages = communication.GetPackages<Block>();
-                if (spackages?.Count > 0)
+                var packages = communication.GetPackages<Block>();
+                if (packages?.Count > 0)
                 {
-                    blocks.AddRange(spackages);
+                    blocks.AddRange(packages);
                 }
             }
 
