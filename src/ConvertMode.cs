@@ -175,7 +175,7 @@ namespace PDlayer.Send
             }
             else
             {
-                card.NcpSpace.DetectPointSupport = (byte)0;
+                card.NcpSpace.DetectPointSupport = 0;
             }
             // Only the first module's virtual settings are used; when it is not in virtual mode,
             // VirtualMode and VirtualType keep their earlier values.

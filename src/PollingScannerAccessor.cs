@@ -126,7 +126,7 @@ namespace PDlayer.Send
             // CX reads use the same self-test request as MX, but by default they read address 0xA0
             // rather than 0x2000200.
             var equip = Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0];
-            SelfTestReadRequestV1 readParams = new SelfTestReadRequestV1((int)equip.OutputId, (int)equip.Index, address, (int)dataLen);
+            SelfTestReadRequestV1 readParams = new SelfTestReadRequestV1((int)equip.OutputId, (int)equip.Index, address, dataLen);
             string dataRead = Singleton.NormalSingleton<XxControllerSelfTestToolController>.Instance.GetV1(equip.IpAddress, readParams);
             if (dataRead != null && dataRead.Length > 0)
             {

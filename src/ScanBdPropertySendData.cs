@@ -115,7 +115,7 @@ namespace PDlayer.Send
             receiverCard.VarData.DisplayParam.Brightness = (uint)(receiverCard.VarData.DisplayParam.BrightPercent * 1023f / 100d);
             // Brightness is a 10-bit value sent low byte first, e.g. 50% gives 511 (0x1FF), sent
             // as 0xFF, 0x01.
-            NormalSingleton<FourthScanBdPropertyCXData>.Instance.SendData(new byte[] { (byte)((uint)receiverCard.VarData.DisplayParam.Brightness & 0xFF), (byte)((uint)receiverCard.VarData.DisplayParam.Brightness >> 8 & 0xFF) }, 0x11);
+            NormalSingleton<FourthScanBdPropertyCXData>.Instance.SendData(new byte[] { (byte)(receiverCard.VarData.DisplayParam.Brightness & 0xFF), (byte)(receiverCard.VarData.DisplayParam.Brightness >> 8 & 0xFF) }, 0x11);
 
             //发送温度校正包
             var tempCalibrationInfo = receiverCard.TempCalibrationInfo;
@@ -305,8 +305,8 @@ namespace PDlayer.Send
             receiverCard.VarData.DisplayParam.Brightness = (uint)(receiverCard.VarData.DisplayParam.BrightPercent * 4095f / 100d);
             // Here brightness is 12 bits split across two registers: high 8 bits, then low 4 bits
             // in the top nibble. E.g. 4095 gives 0xFF and 0xF0.
-            blocks.Add(SendPackage.GetBlock(new byte[] { (byte)((uint)receiverCard.VarData.DisplayParam.Brightness >> 4 & 0xFF) }, 0x02000001));
-            blocks.Add(SendPackage.GetBlock(new byte[] { (byte)((uint)receiverCard.VarData.DisplayParam.Brightness << 4 & 0xF0) }, 0x020001e6));
+            blocks.Add(SendPackage.GetBlock(new byte[] { (byte)(receiverCard.VarData.DisplayParam.Brightness >> 4 & 0xFF) }, 0x02000001));
+            blocks.Add(SendPackage.GetBlock(new byte[] { (byte)(receiverCard.VarData.DisplayParam.Brightness << 4 & 0xF0) }, 0x020001e6));
 
             //发送温度校正包
             TempCalibrationInfoData(receiverCard, isSaveFile, blocks);
@@ -399,7 +399,7 @@ namespace PDlayer.Send
             /*保存到卡上*/
             byte[] bArraySave = ConvertMode.GetCabnietData(ConvertMode.ConvertSpacetoData(receiverCard.NcpSpace));
             block.Data = bArraySave;
-            block.RegisterAddr = (uint)0x06000200;
+            block.RegisterAddr = 0x06000200;
             block.SleepTime = 0;
             blocks.Add(block);
             var blockCommon = new Block();
@@ -407,7 +407,7 @@ namespace PDlayer.Send
             /*在线操作*/
             byte[] bArraycommon = ConvertMode.CommonData(ConvertMode.ConvertSpacetoData(receiverCard.NcpSpace));
             blockCommon.Data = bArraycommon;
-            blockCommon.RegisterAddr = (uint)0x060003FF;
+            blockCommon.RegisterAddr = 0x060003FF;
             blockCommon.SleepTime = 0;
             blocks.Add(blockCommon);
         }

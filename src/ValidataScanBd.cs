@@ -134,7 +134,6 @@ namespace PDlayer.Send
             errorStr = string.Empty;
             // Index 0 is read with no empty check, so the selection must be validated first.
             var sendIndex = (int)Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0].Index;
-            var isExecuteLeadCode = !Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.IsBroadcast;
             var netState = true;
             switch (Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentConnectionMode)
             {
