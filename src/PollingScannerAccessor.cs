@@ -111,7 +111,7 @@ namespace PDlayer.Send
 
             // Success means any non-empty byte array came back from the device at the selected
             // index.
-            Byte[] data = Nova.SampleFrameWork.Common.NormalSingleton<FourthGenerationScanBoardAccessor>.Instance.ReadDataWithOffsetAndDevice(address, dataLen, 0, (ushort)equip.Index, "");
+            Byte[] data = Singleton.NormalSingleton<FourthGenerationScanBoardAccessor>.Instance.ReadDataWithOffsetAndDevice(address, dataLen, 0, (ushort)equip.Index, "");
             if (data != null && data.Length != 0)
             {
                 return true;

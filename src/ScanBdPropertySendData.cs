@@ -249,7 +249,7 @@ namespace PDlayer.Send
 
             ICommunication2 communication = receiverCard.ChipList[receiverCard.SelectChipModelIndex] as ICommunication2;
 
-            var blocks = new System.Collections.Generic.List<Block>();
+            var blocks = new List<Block>();
             //发送面板数据
             blocks.Add(SendPackage.GetBlock(new byte[1] { 0x0 }, 0x010001c6, 50));
             /*因为产生版本蒙版时需下发到卡上，防止灯会闪烁，先发送默认颜色，待色坐标数据发送完成后，才发送参数并触发生效*/
@@ -336,7 +336,7 @@ namespace PDlayer.Send
         /// </summary>
         /// <param name="receiverCard"></param>
         /// <param name="blocks"></param>
-        private static void GetLowGraySwitchData(ReceiverCard receiverCard, System.Collections.Generic.List<Block> blocks)
+        private static void GetLowGraySwitchData(ReceiverCard receiverCard, List<Block> blocks)
         {
             // Both branches end with a 1 to 0x01000090 and a 600 ms wait; they differ only in the
             // mode value and the middle register.
@@ -389,7 +389,7 @@ namespace PDlayer.Send
         /// </summary>
         /// <param name="receiverCard"></param>
         /// <param name="blocks"></param>
-        private static void GetNCPSpaceData(ReceiverCard receiverCard, System.Collections.Generic.List<Block> blocks)
+        private static void GetNCPSpaceData(ReceiverCard receiverCard, List<Block> blocks)
         {
             /*更新数据 兼顾老卡*/
             ConvertMode.UpdateCardSoft(receiverCard);
@@ -415,7 +415,7 @@ namespace PDlayer.Send
         /// <summary>
         /// 温度校正数据
         /// </summary>
-        private static void TempCalibrationInfoData(ReceiverCard receiverCard, bool isSaveFile, System.Collections.Generic.List<Block> blocks)
+        private static void TempCalibrationInfoData(ReceiverCard receiverCard, bool isSaveFile, List<Block> blocks)
         {
             var tempCalibrationInfo = receiverCard.TempCalibrationInfo;
             //发送温度校正包
